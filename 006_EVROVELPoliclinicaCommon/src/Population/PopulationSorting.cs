@@ -18,6 +18,11 @@ namespace EVROVEL.Policlinica.Common.Population
         /// <summary>
         /// Сортировка по информации о следующем визите населения
         /// </summary>
-        ByNextVisitDate
+        ByNextVisitDate,
+
+        /// <summary>
+        /// Сортировка на сервере по ЛПУ и фамилии
+        /// </summary>
+        Srv_Lpu_LastName
     }
 }

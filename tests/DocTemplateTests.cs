@@ -1,0 +1,104 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using System.Xml;
+using DocTemplate;
+using ICSharpCode.SharpZipLib.Zip;
+using Xunit;
+
+// Filling document templates (007's DocTemplate): each template holds one field link
+// ("field:LastName") and one ordinary link.
+public class DocTemplateTests
+{
+	const string Rels = "<Relationships xmlns=\"http://schemas.openxmlformats.org/package/2006/relationships\">"
+		+ "<Relationship Id=\"rId1\" Type=\"http://schemas.openxmlformats.org/officeDocument/2006/relationships/hyperlink\" Target=\"field:LastName\" TargetMode=\"External\"/>"
+		+ "<Relationship Id=\"rId2\" Type=\"http://schemas.openxmlformats.org/officeDocument/2006/relationships/hyperlink\" Target=\"http://example.org/\" TargetMode=\"External\"/></Relationships>";
+	const string R = "xmlns:r=\"http://schemas.openxmlformats.org/officeDocument/2006/relationships\"";
+	static readonly Dictionary<string, object> Values = new Dictionary<string, object> { { "LastName", "Иванов" } };
+
+	static byte[] Zip(params string[] nameThenText)
+	{
+		var m = new MemoryStream();
+		using (var z = new ZipOutputStream(m))
+			for (int i = 0; i < nameThenText.Length; i += 2)
+			{
+				z.PutNextEntry(new ZipEntry(nameThenText[i]));
+				var b = Encoding.UTF8.GetBytes(nameThenText[i + 1]);
+				z.Write(b, 0, b.Length);
+			}
+		return m.ToArray();
+	}
+
+	// Opens the filled document as a zip and reads one part, with prefix m for the given namespace.
+	static XmlDocument Part(Document d, string name, string ns, out XmlNamespaceManager nm)
+	{
+		using (var z = new ZipFile(new MemoryStream(d.Content)))
+		{
+			var x = new XmlDocument();
+			x.Load(z.GetInputStream(z.GetEntry(name)));
+			nm = new XmlNamespaceManager(x.NameTable);
+			nm.AddNamespace("m", ns);
+			nm.AddNamespace("r", "http://schemas.openxmlformats.org/officeDocument/2006/relationships");
+			nm.AddNamespace("x", "http://www.w3.org/1999/xlink");
+			return x;
+		}
+	}
+
+	[Fact]
+	public void DocxFieldLinkBecomesTheValue()
+	{
+		const string w = "http://schemas.openxmlformats.org/wordprocessingml/2006/main";
+		var t = new MsDocxHLTemplate(Zip("word/document.xml",
+			"<w:document xmlns:w=\"" + w + "\" " + R + "><w:body><w:p><w:hyperlink r:id=\"rId1\"><w:r><w:t>Фамилия</w:t></w:r></w:hyperlink>"
+			+ "<w:hyperlink r:id=\"rId2\"><w:r><w:t>сайт</w:t></w:r></w:hyperlink></w:p></w:body></w:document>",
+			"word/_rels/document.xml.rels", Rels));
+		XmlNamespaceManager nm;
+		var doc = Part(t.GetDocument(Values), "word/document.xml", w, out nm);
+		Assert.Equal("Иванов", doc.SelectSingleNode("//m:p/m:r/m:t", nm).InnerText);
+		Assert.Equal("rId2", doc.SelectSingleNode("//m:hyperlink/@r:id", nm).Value);
+		Assert.Single(doc.SelectNodes("//m:hyperlink", nm));
+	}
+
+	[Fact]
+	public void XlsxFieldCellGetsTheValueAsSharedString()
+	{
+		const string s = "http://schemas.openxmlformats.org/spreadsheetml/2006/main";
+		var t = new MsXlsxHLTemplate(Zip("xl/worksheets/sheet1.xml",
+			"<worksheet xmlns=\"" + s + "\" " + R + "><sheetData><row r=\"1\"><c r=\"A1\"/><c r=\"B1\" t=\"s\"><v>0</v></c></row></sheetData>"
+			+ "<hyperlinks><hyperlink ref=\"A1\" r:id=\"rId1\"/><hyperlink ref=\"B1\" r:id=\"rId2\"/></hyperlinks></worksheet>",
+			"xl/worksheets/_rels/sheet1.xml.rels", Rels,
+			"xl/sharedStrings.xml", "<sst xmlns=\"" + s + "\" count=\"1\" uniqueCount=\"1\"><si><t>сайт</t></si></sst>"));
+		var d = t.GetDocument(Values);
+		XmlNamespaceManager nm;
+		var sheet = Part(d, "xl/worksheets/sheet1.xml", s, out nm);
+		var strings = Part(d, "xl/sharedStrings.xml", s, out nm);
+		System.Console.Error.WriteLine(sheet.OuterXml + strings.OuterXml);
+		var v = sheet.SelectSingleNode("//m:c[@r='A1'][@t='s']/m:v", nm);
+		Assert.Equal("Иванов", strings.SelectNodes("//m:si", nm)[int.Parse(v.InnerText)].InnerText);
+		Assert.Equal("rId2", sheet.SelectSingleNode("//m:hyperlink[@ref='B1']/@r:id", nm).Value);
+		Assert.Single(sheet.SelectNodes("//m:hyperlink", nm));
+	}
+
+	[Theory]
+	[InlineData(".odt")]
+	[InlineData(".ods")]
+	public void OpenOfficeFieldAnchorBecomesTheValue(string type)
+	{
+		const string text = "urn:oasis:names:tc:opendocument:xmlns:text:1.0";
+		var content = Zip("content.xml",
+			"<office:document-content xmlns:office=\"urn:oasis:names:tc:opendocument:xmlns:office:1.0\" xmlns:text=\"" + text + "\" xmlns:xlink=\"http://www.w3.org/1999/xlink\">"
+			+ "<office:body><text:p><text:a xlink:href=\"field:LastName\">Фамилия</text:a> и <text:a xlink:href=\"http://example.org/\">сайт</text:a></text:p></office:body></office:document-content>");
+		DocumentTemplate t = type == ".odt" ? (DocumentTemplate)new OpenOfficeOdtTemplate(content) : new OpenOfficeOdsTemplate(content);
+		XmlNamespaceManager nm;
+		var doc = Part(t.GetDocument(Values), "content.xml", text, out nm);
+		Assert.Equal("Иванов и сайт", doc.SelectSingleNode("//m:p", nm).InnerText);
+		Assert.Equal("http://example.org/", doc.SelectSingleNode("//m:a/@x:href", nm).Value);
+		Assert.Single(doc.SelectNodes("//m:a", nm));
+	}
+
+	[Fact]
+	public void ContentThatIsNoArchiveIsRefused()
+	{
+		Assert.Throws<InvalidDataException>(() => new MsDocxHLTemplate(Encoding.UTF8.GetBytes("no zip")));
+	}
+}

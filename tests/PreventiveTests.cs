@@ -1,0 +1,78 @@
+using System;
+using System.Globalization;
+using System.Threading;
+using EVROVEL.Policlinica.ClientSide.Interface.Common;
+using EVROVEL.Policlinica.Common.Preventives;
+using Xunit;
+
+// Preventive questionnaires (006 Preventives/), run under ru-RU: answers are read with a decimal comma.
+public class PreventiveTests
+{
+	static PreventiveXmlSchema Questionnaire()
+	{
+		var schema = new PreventiveXmlSchema { Name = "Анкета", Version = 2 };
+		var group = new EnumerableValue { Caption = "Группа здоровья" };
+		group.Values.AddRange(new[] { "I", "II", "III" });
+		schema.ValuesList.Add(new StringValue { Caption = "Жалобы" });
+		schema.ValuesList.Add(new NumberValue { Caption = "Рост", IsFloat = true, HasMinMax = true, MinValue = 50, MaxValue = 250 });
+		schema.ValuesList.Add(new BooleanValue { Caption = "Курит" });
+		schema.ValuesList.Add(group);
+		schema.ValuesList.Add(new DateTimeValue { Caption = "Дата осмотра" });
+		return schema;
+	}
+
+	[Fact]
+	public void SchemaTextParsesBackAndAnswersRoundTrip()
+	{
+		Thread.CurrentThread.CurrentCulture = new CultureInfo("ru-RU");
+		var schema = Questionnaire();
+		schema.ValuesList[0].Value = "кашель";
+		schema.ValuesList[1].Value = "180.5";
+		schema.ValuesList[2].Value = true;
+		schema.ValuesList[3].Value = "II";
+		schema.ValuesList[4].Value = new DateTime(2024, 3, 5, 9, 30, 0);
+
+		string xsd = schema.CreateXMLSchemaText();
+		Assert.Contains("PreventiveNS/Anketa/v2", xsd);
+		var parsed = PreventiveXmlSchema.ParseXMLSchema(xsd);
+		Assert.Equal("Anketa", parsed.Name);
+		Assert.Equal(2, parsed.Version);
+		Assert.Equal(new[] { "StringValue:Zaloby:Жалобы", "NumberValue:Rost:Рост", "BooleanValue:Kurit:Курит",
+			"EnumerableValue:Gruppa_zdorovya:Группа здоровья", "DateTimeValue:Data_osmotra:Дата осмотра" },
+			parsed.ValuesList.ConvertAll(v => v.GetType().Name + ":" + v.FieldName + ":" + v.Caption));
+		var rost = (NumberValue)parsed.ValuesList[1];
+		Assert.True(rost.IsFloat && rost.HasMinMax);
+		Assert.Equal("50 250", rost.MinValue + " " + rost.MaxValue);
+		Assert.Equal(new[] { "I", "II", "III" }, ((EnumerableValue)parsed.ValuesList[3]).Values);
+
+		string xml = schema.GetXMLByValues();
+		Assert.Contains("<Rost>180.5</Rost>", xml);
+		parsed.GetValuesByXML(xml);
+		Assert.Equal(new object[] { "кашель", 180.5, true, "II", new DateTime(2024, 3, 5, 9, 30, 0) },
+			parsed.ValuesList.ConvertAll(v => v.Value));
+
+		var row = parsed.CreateTableWithData().Rows[0];
+		Assert.Equal(180.5, row["Rost"]);
+		Assert.Equal(true, row["Kurit"]);
+		Assert.Equal("Жалобы: кашель; Рост: 180,5; Курит: ДА; Группа здоровья: II; Дата осмотра: "
+			+ new DateTime(2024, 3, 5, 9, 30, 0) + "; ", parsed.GetUserValuesDescr());
+	}
+
+	[Theory]
+	[InlineData(typeof(NumberValue), "сто")]
+	[InlineData(typeof(BooleanValue), "1")]
+	[InlineData(typeof(DateTimeValue), "05.03.2024 9:30")]
+	public void AnswerOfAnotherKindIsRefused(Type kind, string answer)
+	{
+		Thread.CurrentThread.CurrentCulture = new CultureInfo("ru-RU");
+		var value = (PreventiveSchemaValue)Activator.CreateInstance(kind);
+		Assert.Throws<InvalidCastException>(() => value.Value = answer);
+	}
+
+	[Fact]
+	public void SchemaTextThatDoesNotCompileIsClientException()
+	{
+		Assert.Throws<ClientException>(() => PreventiveXmlSchema.ParseXMLSchema(
+			"<xs:schema xmlns:xs='http://www.w3.org/2001/XMLSchema'><xs:element name='A' type='xs:nosuch'/></xs:schema>"));
+	}
+}
