@@ -72,7 +72,6 @@ public class DocTemplateTests
 		XmlNamespaceManager nm;
 		var sheet = Part(d, "xl/worksheets/sheet1.xml", s, out nm);
 		var strings = Part(d, "xl/sharedStrings.xml", s, out nm);
-		System.Console.Error.WriteLine(sheet.OuterXml + strings.OuterXml);
 		var v = sheet.SelectSingleNode("//m:c[@r='A1'][@t='s']/m:v", nm);
 		Assert.Equal("Иванов", strings.SelectNodes("//m:si", nm)[int.Parse(v.InnerText)].InnerText);
 		Assert.Equal("rId2", sheet.SelectSingleNode("//m:hyperlink[@ref='B1']/@r:id", nm).Value);

@@ -24,12 +24,8 @@ namespace DocTemplate
         private const string _TextElement = "t";
         private const string _HyperlinkElement = "hyperlink";
         private const string _TemplateDescription = "Hyperlink based template";
-        /// <summary>
-        /// Backslash separators tie this path to Windows for the local extracted copy. The archive
-        /// check below uses forward slashes.
-        /// </summary>
-        private const string _RelationsFile = @"word\_rels\document.xml.rels";
-        private const string _DocumentFile = @"word\document.xml";
+        private const string _RelationsFile = @"word/_rels/document.xml.rels";
+        private const string _DocumentFile = @"word/document.xml";
 
         private static List<string> _requiredArchiveContent = null;
 

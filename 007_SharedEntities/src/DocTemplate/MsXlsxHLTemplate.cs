@@ -20,7 +20,7 @@ namespace DocTemplate
         private const string _MainNamespace = "http://schemas.openxmlformats.org/spreadsheetml/2006/main";
         private const string _WorksheetFolder = "xl/worksheets/";
         private const string _RelationsFolder = _WorksheetFolder + "_rels";
-        private const string _SharedStringsFilePath = "xl/sharedstrings.xml";
+        private const string _SharedStringsFilePath = "xl/sharedStrings.xml";
         private const string _SheetFilesPattern = "sheet*.xml";
         private const string _RelationsExtension = ".xml.rels";
         private const string _HyperlinkElement = "hyperlink";
@@ -331,7 +331,7 @@ namespace DocTemplate
 
                     if (xvalue == null)
                     {
-                        xvalue = xsheet.CreateElement(_CellValueElement, _MainNamespace);
+                        xvalue = xsheet.CreateElement(_CellValueElement);
                         xcell.AppendChild(xvalue);
                     }
 
