@@ -331,7 +331,7 @@ namespace DocTemplate
 
                     if (xvalue == null)
                     {
-                        xvalue = xsheet.CreateElement(_CellValueElement);
+                        xvalue = xsheet.CreateElement(_CellValueElement, _MainNamespace);
                         xcell.AppendChild(xvalue);
                     }
 
