@@ -627,7 +627,9 @@ namespace Форма_приема
                     SelectSingleNodeText<T>(form, String.Format("//my:ICD[position()={0}]/my:ICDDiagnosisReadable", i)));
                 SetValue(visits.selectSingleNode("my:DiagnosisICD"), icd);
 
-                visits = visits.nextSibling;
+                // The next free row, or null after the last diagnosis row: the plain nextSibling
+                // went on to the row after the run (DoctorServices) and the next write threw.
+                visits = this.FindFreeItem(visits, "my:DiagnosisICD");
             }
 
             string type3 = TrySelectSingleNodeText<T>(form, "//my:DDType");
@@ -1401,8 +1403,9 @@ namespace Форма_приема
                         // Children are read by position: 0 type, 1 series, 2 number, 3 action, 5 a
                         // date. Certificates whose action is "3" (closed) are not carried forward.
                         // The others continue in this visit with an opening date one day after
-                        // that date, for example 2010-03-05 becomes 2010-03-06.
-                        if (branchDisabilityData.ChildNodes[3].InnerText == "3")
+                        // that date, for example 2010-03-05 becomes 2010-03-06. A row left empty
+                        // (no type) is no certificate: it has no date, and parsing it threw.
+                        if ((branchDisabilityData.ChildNodes[3].InnerText == "3") || String.IsNullOrEmpty(branchDisabilityData.ChildNodes[0].InnerText))
                             continue;
 
                         IXMLDOMNode disabilityData = dom.createNode(1, "my:DisabilityData", _my);

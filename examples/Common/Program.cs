@@ -1,4 +1,5 @@
 using System;
+using System.Text;
 using EVROVEL.Policlinica.Common.Preventives;
 
 // Example for 006: builds a small preventive questionnaire, prints its XSD, then writes the
@@ -7,6 +8,7 @@ class Program
 {
 	static void Main()
 	{
+		Console.OutputEncoding = new UTF8Encoding(false);
 		var schema = new PreventiveXmlSchema { Name = "Анкета", Version = 1 };
 		var smoker = new BooleanValue { Caption = "Курит" };
 		var height = new NumberValue { Caption = "Рост", IsFloat = true, HasMinMax = true, MinValue = 50, MaxValue = 250 };

@@ -45,7 +45,12 @@ namespace InfoPathHost
 							string[] p = rest.Split(new[] { ' ' }, 2);
 							XmlNode node = Select(doc, p[0]);
 							if (node is XmlAttribute) node.Value = p.Length > 1 ? p[1] : "";
-							else node.InnerText = p.Length > 1 ? p[1] : "";
+							else
+							{
+								// A field given a value is no longer nil, as when the user types into it.
+								((XmlElement)node).RemoveAttribute("nil", "http://www.w3.org/2001/XMLSchema-instance");
+								node.InnerText = p.Length > 1 ? p[1] : "";
+							}
 							break;
 						case "insert":
 							node = Select(doc, rest);
@@ -70,7 +75,7 @@ namespace InfoPathHost
 							break;
 						case "print":
 							if (rest == "") Console.WriteLine(doc.Xml.OuterXml);
-							else foreach (XmlNode n in Nodes(doc, rest, out node)) Console.WriteLine(n.OuterXml);
+							else foreach (XmlNode n in Nodes(doc, rest)) Console.WriteLine(n.OuterXml);
 							break;
 						case "":
 							break;
@@ -83,22 +88,20 @@ namespace InfoPathHost
 			return 0;
 		}
 
-		static XmlNodeList Nodes(XDocument doc, string path, out XmlNode first)
+		/// <summary>The nodes at path in the main DOM or, written DataObject:xpath, in a data object's DOM.</summary>
+		static XmlNodeList Nodes(XDocument doc, string path)
 		{
 			int colon = path.IndexOf(':');
 			DataObject o = colon > 0 ? doc.DataObject(path.Substring(0, colon)) : null;
 			XmlNode root = o == null ? doc.Xml : ((DOMNode)o.DOM).Node;
-			XmlNodeList nodes = root.SelectNodes(o == null ? path : path.Substring(colon + 1), doc.Ns);
-			first = nodes.Count > 0 ? nodes[0] : null;
-			return nodes;
+			return root.SelectNodes(o == null ? path : path.Substring(colon + 1), doc.Ns);
 		}
 
 		static XmlNode Select(XDocument doc, string path)
 		{
-			XmlNode node;
-			Nodes(doc, path, out node);
-			if (node == null) throw new ArgumentException("No node " + path);
-			return node;
+			XmlNodeList nodes = Nodes(doc, path);
+			if (nodes.Count == 0) throw new ArgumentException("No node " + path);
+			return nodes[0];
 		}
 
 		static IXMLDOMNode Wrap(XDocument doc, XmlNode node) { return DOMNode.Wrap(node, doc.Ns); }

@@ -183,7 +183,7 @@ namespace Microsoft.Office.Interop.InfoPath.SemiTrust
 
 		static object Adapter(XmlElement query, XmlDocument target)
 		{
-			XmlElement a = (XmlElement)query.FirstChild;
+			XmlElement a = (XmlElement)query.SelectSingleNode("*");
 			if (a.LocalName == "adoAdapter")
 			{
 				if (target.DocumentElement == null)
