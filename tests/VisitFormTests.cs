@@ -162,7 +162,7 @@ namespace Tests
 			using (FormHost host = new FormHost())
 			{
 				host.Sql("database.mdb", People);
-				string first = Save(host, "set //my:Date 2026-01-05;set //my:ICDDiagnosis J20.9;set //my:CaseInfoId c1|" + Certificate + "1",
+				string first = Save(host, "set //my:Date 2026-01-05;set //my:ICDDiagnosis J20.9;set //my:CaseInfoId c1;" + Certificate + "1",
 					"set //my:DDOpeningDate 2026-01-05;set //my:DDClosingDate 2026-01-09");
 				host.Sql("database.mdb", "insert into Visits ([Date], VisitorId, Form) values ('2026-01-04 00:00:00', 2, 'other.xml'), ('2026-01-12 00:00:00', 1, 'later.xml');");
 				string o = host.Run(Form, Cmds(string.Join(";", Petrov), "click ChoosePreviousVisit;set //my:Date 2026-01-10;click ChoosePreviousVisit;print Visits://@Form",
@@ -203,7 +203,7 @@ namespace Tests
 			using (FormHost host = new FormHost())
 			{
 				host.Sql("database.mdb", People);
-				Save(host, "set //my:Date 2026-01-05;set //my:Type 1;set //my:Type2 1;set //my:ICDDiagnosis J20.9|" + Certificate + "1",
+				Save(host, "set //my:Date 2026-01-05;set //my:Type 1;set //my:Type2 1;set //my:ICDDiagnosis J20.9;" + Certificate + "1",
 					"set //my:DDOpeningDate 2026-01-05;set //my:DDClosingDate 2026-01-09");
 				string o = host.Run(Form, Cmds(string.Join(";", Petrov), "set //my:Date 2026-01-10;set //my:Type 3;set //my:Type2 2;click ChoosePreviousVisit",
 					"click ChoosePreviousVisitNow Visits://d:Visits;remove //my:DisabilityData;set //my:DDAction 3;set //my:DDClosingDate 2026-01-12",
@@ -252,7 +252,7 @@ namespace Tests
 			{
 				Visit(host, "closed.xml", "", "2026-01-05", "J20.9", "<my:DDType>1</my:DDType><my:DDSeries>АБ</my:DDSeries><my:DDNumber>123</my:DDNumber>" +
 					"<my:DDAction>3</my:DDAction><my:DDOpeningDate>2026-01-01</my:DDOpeningDate><my:DDClosingDate>2026-01-05</my:DDClosingDate>");
-				string o = host.Run(Form, Cmds("set //my:PreviousFile closed.xml;set //my:Date 2026-01-09|" + Certificate + "1", "set //my:DDOpeningDate 2026-01-09;view Стат талон",
+				string o = host.Run(Form, Cmds("set //my:PreviousFile closed.xml;set //my:Date 2026-01-09;" + Certificate + "1", "set //my:DDOpeningDate 2026-01-09;view Стат талон",
 					"print //my:DisabilityOpeningDate/text()|//my:ClosingDate/text()"));
 				Assert.Equal("ALERT: Обнаружено, что данный лист нетрудоспособности был уже закрыт в одном из предыдущих посещений.|" +
 					"ALERT: Обнаружено, что данный лист нетрудоспособности был уже открыт в одном из предыдущих посещений.|2026-01-09|2026-01-05", Out(o));

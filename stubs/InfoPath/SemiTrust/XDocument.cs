@@ -302,7 +302,7 @@ namespace Microsoft.Office.Interop.InfoPath.SemiTrust
 			catch (Exception ex)
 			{
 				while (ex is TargetInvocationException && ex.InnerException != null) ex = ex.InnerException;
-				Console.WriteLine("ERROR: {0}: {1}", ex.GetType().FullName, ex.Message); if (Environment.GetEnvironmentVariable("H3DEBUG") != null) Console.WriteLine(ex);
+				Console.WriteLine("ERROR: {0}: {1}", ex.GetType().FullName, ex.Message);
 			}
 		}
 
