@@ -629,7 +629,7 @@ namespace Форма_приема
 
                 // The next free row, or null after the last diagnosis row: the plain nextSibling
                 // went on to the row after the run (DoctorServices) and the next write threw.
-                visits = visits.nextSibling;
+                visits = this.FindFreeItem(visits, "my:DiagnosisICD");
             }
 
             string type3 = TrySelectSingleNodeText<T>(form, "//my:DDType");
@@ -1405,7 +1405,7 @@ namespace Форма_приема
                         // The others continue in this visit with an opening date one day after
                         // that date, for example 2010-03-05 becomes 2010-03-06. A row left empty
                         // (no type) is no certificate: it has no date, and parsing it threw.
-                        if ((branchDisabilityData.ChildNodes[3].InnerText == "3"))
+                        if ((branchDisabilityData.ChildNodes[3].InnerText == "3") || String.IsNullOrEmpty(branchDisabilityData.ChildNodes[0].InnerText))
                             continue;
 
                         IXMLDOMNode disabilityData = dom.createNode(1, "my:DisabilityData", _my);
