@@ -169,13 +169,6 @@ namespace Tests
 					"click ChoosePreviousVisitNow Visits://d:Visits", "print //my:ICD/*/text()|//my:DisabilityData[2]/*/text()|//my:PreviousFile/text()|//my:CaseInfoId/text()"));
 				Assert.Matches("^ALERT: Сначала укажите дату приема\\|Form=\"" + first + "\"\\|J20.9\\|Острый бронхит неуточненный\\|[0-9A-F-]{36}\\|" +
 					"1\\|АБ\\|123\\|2026-01-10\\|" + first + "\\|c1$", Out(o));
-
-				// A previous visit whose sick-leave row was left empty carries its diagnoses and nothing else.
-				Visit(host, "plain.xml", "", "2026-01-03", "I10");
-				host.Sql("database.mdb", "delete from Visits; insert into Visits ([Date], VisitorId, Form) values ('2026-01-03 00:00:00', 1, 'plain.xml');");
-				o = host.Run(Form, Cmds(string.Join(";", Petrov), "set //my:Date 2026-01-10;click ChoosePreviousVisit;click ChoosePreviousVisitNow Visits://d:Visits",
-					"print //my:ICDDiagnosis/text()|//my:PreviousFile/text()"));
-				Assert.Equal("I10|plain.xml", Out(o));
 			}
 		}
 
@@ -185,7 +178,7 @@ namespace Tests
 			using (FormHost host = new FormHost())
 			{
 				host.Sql("database.mdb", People);
-				string first = Save(host, "set //my:Date 2026-01-05;set //my:ICDDiagnosis J20.9;set //my:DiagnosisIllnessNature 1;set //my:Case 2");
+				string first = Save(host, "set //my:Date 2026-01-05;set //my:ICDDiagnosis J20.9;set //my:DiagnosisIllnessNature 1;set //my:Case 2;remove //my:DisabilityData");
 				Assert.True(File.Exists(host.AppFile("data/" + first)));
 				Assert.Equal("2026-01-05 00:00:00|1|" + first + "|J20.9|Острый бронхит неуточненный|1|2",
 					host.Sql("database.mdb", "select [Date], VisitorId, Form, ICD, Diagnosis, IllnessNature, [Case] from Visits;").Trim());

@@ -1403,9 +1403,8 @@ namespace Форма_приема
                         // Children are read by position: 0 type, 1 series, 2 number, 3 action, 5 a
                         // date. Certificates whose action is "3" (closed) are not carried forward.
                         // The others continue in this visit with an opening date one day after
-                        // that date, for example 2010-03-05 becomes 2010-03-06. A row left empty
-                        // (no type) is no certificate: it has no date, and parsing it threw.
-                        if ((branchDisabilityData.ChildNodes[3].InnerText == "3") || String.IsNullOrEmpty(branchDisabilityData.ChildNodes[0].InnerText))
+                        // that date, for example 2010-03-05 becomes 2010-03-06.
+                        if (branchDisabilityData.ChildNodes[3].InnerText == "3")
                             continue;
 
                         IXMLDOMNode disabilityData = dom.createNode(1, "my:DisabilityData", _my);
