@@ -58,6 +58,27 @@ public class PreventiveTests
 			+ new DateTime(2024, 3, 5, 9, 30, 0) + "; ", parsed.GetUserValuesDescr());
 	}
 
+	[Fact]
+	public void FractionalLimitsAreWrittenAndReadWithAPoint()
+	{
+		Thread.CurrentThread.CurrentCulture = new CultureInfo("ru-RU");
+		var schema = new PreventiveXmlSchema { Name = "Термометрия", Version = 1 };
+		schema.ValuesList.Add(new NumberValue { Caption = "Температура", IsFloat = true, HasMinMax = true, MinValue = 35.5, MaxValue = 42.5 });
+		string xsd = schema.CreateXMLSchemaText();
+		Assert.Contains("value=\"42.5\"", xsd);
+		var t = (NumberValue)PreventiveXmlSchema.ParseXMLSchema(xsd).ValuesList[0];
+		Assert.Equal("35.5 42.5", t.MinValue + " " + t.MaxValue);
+	}
+
+	[Fact]
+	public void EachQuestionnaireKeepsItsOwnNamespace()
+	{
+		var first = new PreventiveXmlSchema { Name = "Анкета", Version = 1 };
+		new PreventiveXmlSchema { Name = "Опрос", Version = 1 };
+		Assert.Contains("xmlns:xs=\"PreventiveNS/Anketa/v1\"", first.GetXMLByValues());
+		Assert.Contains("targetNamespace=\"PreventiveNS/Anketa/v1\"", first.CreateXMLSchemaText());
+	}
+
 	[Theory]
 	[InlineData(typeof(NumberValue), "сто")]
 	[InlineData(typeof(BooleanValue), "1")]

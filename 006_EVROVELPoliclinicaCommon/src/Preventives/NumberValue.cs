@@ -1,6 +1,7 @@
 namespace EVROVEL.Policlinica.Common.Preventives
 {
     using System;
+    using System.Globalization;
     using System.Linq;
     using System.Runtime.Serialization;
     using System.Text;
@@ -206,7 +207,7 @@ namespace EVROVEL.Policlinica.Common.Preventives
                 double doubleTmp = double.NaN;
                 // A null value fails at ToString(). Text that does not parse as a double throws
                 // InvalidCastException and leaves the old limit in place.
-                if (double.TryParse(value.ToString(), out doubleTmp))
+                if (double.TryParse(((IConvertible)value).ToString(CultureInfo.InvariantCulture), NumberStyles.Float, CultureInfo.InvariantCulture, out doubleTmp))
                     _maxValue = value;
                 else
                     throw new System.InvalidCastException(ERROR_VALUE_NOT_A_NUMBER);
@@ -223,7 +224,7 @@ namespace EVROVEL.Policlinica.Common.Preventives
             set
             {
                 double doubleTmp = double.NaN;
-                if (double.TryParse(value.ToString(), out doubleTmp))
+                if (double.TryParse(((IConvertible)value).ToString(CultureInfo.InvariantCulture), NumberStyles.Float, CultureInfo.InvariantCulture, out doubleTmp))
                     _minValue = value;
                 else
                     throw new System.InvalidCastException(ERROR_VALUE_NOT_A_NUMBER);
@@ -272,11 +273,11 @@ namespace EVROVEL.Policlinica.Common.Preventives
                 // Both facets are inclusive. With Min 0 and Max 10, the values 0 and 10 are both
                 // valid.
                 XmlSchemaMaxInclusiveFacet max = new XmlSchemaMaxInclusiveFacet();
-                max.Value = MaxValue.ToString();
+                max.Value = Convert.ToString(MaxValue, CultureInfo.InvariantCulture);
                 str.Facets.Add(max);
 
                 XmlSchemaMinInclusiveFacet min = new XmlSchemaMinInclusiveFacet();
-                min.Value = MinValue.ToString();
+                min.Value = Convert.ToString(MinValue, CultureInfo.InvariantCulture);
                 str.Facets.Add(min);
 
                 simpleType.Content = str;

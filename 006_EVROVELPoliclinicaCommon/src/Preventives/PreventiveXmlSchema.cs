@@ -59,9 +59,9 @@ namespace EVROVEL.Policlinica.Common.Preventives
         /// </summary>
         public const string DATE_TIME_FORMAT = "yyyy-mm-ddThh:mm:ss.mmm";
         /// <summary>
-        /// These statics are shared by every instance. The Name and Version setters overwrite them
-        /// and TargetNamespace reads them, so the namespace reflects whichever instance set them
-        /// last.
+        /// These statics are shared by every instance. The Name and Version setters and
+        /// CreateXMLSchema overwrite them and TargetNamespace reads them, so the namespace
+        /// reflects whichever instance set them last.
         /// </summary>
         public static int version = 0; // Индивидуальная версия документа
         public static string name = ""; // Имя XML документа по умолчанию
@@ -364,8 +364,8 @@ namespace EVROVEL.Policlinica.Common.Preventives
                 
                 // Создаем целевое пространство имен
                 version = Version;
-                // The static version is taken from this instance first. The name part still comes
-                // from the static name, which any instance's Name setter may have set last.
+                name = Name;
+                // The static version and name are taken from this instance first.
                 schema.TargetNamespace = TargetNamespace;
                 schema.Version = Version.ToString();
 
