@@ -13,7 +13,8 @@ namespace Tests
 			"('6f1b3a52-0000-4000-8000-000000000001', 101, '12 345678', 'Петров', 'Иван', 'Сергеевич', '1970-05-01 00:00:00', 1, '123-456-789 00', 'Москва'), " +
 			"(NULL, 102, '34 111222', 'Иванова', 'Анна', 'Петровна', '1985-11-20 00:00:00', 2, '', 'Клин');";
 		static readonly string[] Petrov = { "set //my:Surname Петров", "click Query", "click Choose Visitors://d:Visitors" };
-		const string Certificate = "set //my:DDType 1;set //my:DDSeries АБ;set //my:DDNumber 123;set //my:DDAction ";
+		const string Previous = "click ChoosePreviousVisit;click ChoosePreviousVisitNow Visits://d:Visits";
+		const string Certificate = "insert //my:DisabilityData;set //my:DDType 1;set //my:DDSeries АБ;set //my:DDNumber 123;set //my:DDAction ";
 
 		/// <summary>What the host printed, but OPEN lines and the empty-signature alert, one value a "|".</summary>
 		static string Out(string o)
@@ -32,18 +33,6 @@ namespace Tests
 			return Regex.Match(o, @"\S+\.xml(?=\s*$)").Value;
 		}
 
-		/// <summary>A saved visit made from the template by hand: its date, previous visit, first ICD code and sick-leave row.</summary>
-		static void Visit(FormHost host, string file, string previous, string date, string icd, string disability = null)
-		{
-			string t = File.ReadAllText(host.AppFile(Form + ".xsn/template.xml"))
-				.Replace("<my:Date xsi:nil=\"true\"></my:Date>", "<my:Date>" + date + "</my:Date>")
-				.Replace("<my:ICDDiagnosis></my:ICDDiagnosis>", "<my:ICDDiagnosis>" + icd + "</my:ICDDiagnosis>")
-				.Replace("<my:PreviousFile></my:PreviousFile>", "<my:PreviousFile>" + previous + "</my:PreviousFile>");
-			if (disability != null)
-				t = Regex.Replace(t, "<my:DisabilityData>.*?</my:DisabilityData>", "<my:DisabilityData>" + disability + "</my:DisabilityData>", RegexOptions.Singleline);
-			File.WriteAllText(host.AppFile("data/" + file), t);
-		}
-
 		[Fact]
 		public void NewVisitTakesSettingsAndMakesCouponRowsOnce()
 		{
@@ -56,7 +45,11 @@ namespace Tests
 				foreach (string rows in new[] { "DoctorVisits", "PersonnelVisits", "DoctorServices", "PersonnelServices" })
 					Assert.Equal(5, Regex.Matches(o, "<my:" + rows + ">").Count);
 				Assert.Equal("1234", string.Concat(Regex.Matches(o, "<my:DiagnosisNumber>(\\d) . <").Cast<Match>().Select(m => m.Groups[1].Value)));
-				Assert.DoesNotMatch("my:(LymphNode|Joints|Symptoms|Edemas|TestAppointments|AdviceAppointments|Prescriptions)", o);
+				Assert.DoesNotMatch("my:(LymphNode|Joints|Symptoms|Edemas|TestAppointments|AdviceAppointments|Prescriptions|DisabilityData)", o);
+				// The host inserts a missing section at its place, from the manifest.
+				string sections = host.Run(Form, "insert //my:Edemas", "insert //my:LymphNode", "insert //my:DisabilityData", "insert //my:Prescriptions", "print");
+				Assert.Contains("<my:ClinicalDiagnosis></my:ClinicalDiagnosis><my:LymphNode /><my:Edemas /></my:Examination>", sections);
+				Assert.Matches("<my:PrescriptionId /></my:Prescriptions><my:DisabilityData><my:DDType />.*</my:DisabilityData><my:ICDCodeQuery", sections);
 
 				host.Sql("database.mdb", "update Settings set Signature = 'Иванов И.И.';");
 				string again = host.Run(host.AppFile("data/" + Save(host, "set //my:Date 2026-01-05")), "print");
@@ -166,7 +159,7 @@ namespace Tests
 					"set //my:DDOpeningDate 2026-01-05;set //my:DDClosingDate 2026-01-09");
 				host.Sql("database.mdb", "insert into Visits ([Date], VisitorId, Form) values ('2026-01-04 00:00:00', 2, 'other.xml'), ('2026-01-12 00:00:00', 1, 'later.xml');");
 				string o = host.Run(Form, Cmds(string.Join(";", Petrov), "click ChoosePreviousVisit;set //my:Date 2026-01-10;click ChoosePreviousVisit;print Visits://@Form",
-					"click ChoosePreviousVisitNow Visits://d:Visits", "print //my:ICD/*/text()|//my:DisabilityData[2]/*/text()|//my:PreviousFile/text()|//my:CaseInfoId/text()"));
+					"click ChoosePreviousVisitNow Visits://d:Visits", "print //my:ICD/*/text()|//my:DisabilityData/*/text()|//my:PreviousFile/text()|//my:CaseInfoId/text()"));
 				Assert.Matches("^ALERT: Сначала укажите дату приема\\|Form=\"" + first + "\"\\|J20.9\\|Острый бронхит неуточненный\\|[0-9A-F-]{36}\\|" +
 					"1\\|АБ\\|123\\|2026-01-10\\|" + first + "\\|c1$", Out(o));
 			}
@@ -178,14 +171,14 @@ namespace Tests
 			using (FormHost host = new FormHost())
 			{
 				host.Sql("database.mdb", People);
-				string first = Save(host, "set //my:Date 2026-01-05;set //my:ICDDiagnosis J20.9;set //my:DiagnosisIllnessNature 1;set //my:Case 2;remove //my:DisabilityData");
+				string first = Save(host, "set //my:Date 2026-01-05;set //my:ICDDiagnosis J20.9;set //my:DiagnosisIllnessNature 1;set //my:Case 2");
 				Assert.True(File.Exists(host.AppFile("data/" + first)));
 				Assert.Equal("2026-01-05 00:00:00|1|" + first + "|J20.9|Острый бронхит неуточненный|1|2",
 					host.Sql("database.mdb", "select [Date], VisitorId, Form, ICD, Diagnosis, IllnessNature, [Case] from Visits;").Trim());
 				Assert.DoesNotContain("ERROR", host.Run(host.AppFile("data/" + first), "set //my:ICDDiagnosis I10", "set //my:DiagnosisIllnessNature", "submit"));
 				Assert.Equal("1|I10|", host.Sql("database.mdb", "select count(*), max(ICD), max(IllnessNature) from Visits;").Trim());
 
-				string second = Save(host, "set //my:Date 2026-01-10;click ChoosePreviousVisit;click ChoosePreviousVisitNow Visits://d:Visits");
+				string second = Save(host, "set //my:Date 2026-01-10;" + Previous);
 				Assert.Contains("<my:NextFile>" + second + "</my:NextFile>", File.ReadAllText(host.AppFile("data/" + first)));
 			}
 		}
@@ -198,8 +191,8 @@ namespace Tests
 				host.Sql("database.mdb", People);
 				Save(host, "set //my:Date 2026-01-05;set //my:Type 1;set //my:Type2 1;set //my:ICDDiagnosis J20.9;" + Certificate + "1",
 					"set //my:DDOpeningDate 2026-01-05;set //my:DDClosingDate 2026-01-09");
-				string o = host.Run(Form, Cmds(string.Join(";", Petrov), "set //my:Date 2026-01-10;set //my:Type 3;set //my:Type2 2;click ChoosePreviousVisit",
-					"click ChoosePreviousVisitNow Visits://d:Visits;remove //my:DisabilityData;set //my:DDAction 3;set //my:DDClosingDate 2026-01-12",
+				string o = host.Run(Form, Cmds(string.Join(";", Petrov), "set //my:Date 2026-01-10;set //my:Type 3;set //my:Type2 2;" + Previous,
+					"set //my:DDAction 3;set //my:DDClosingDate 2026-01-12",
 					"insert //my:ICD;set //my:ICD[2]/my:ICDDiagnosis I10;view Стат талон",
 					"print //my:OpeningDate/text()|//my:AppealPurpose/text()|//my:AppealType/text()|//my:DVDate/text()|//my:DiagnosisICD/text()|" +
 					"//my:DisabilityFormSeries/text()|//my:DisabilityFormNumber/text()|//my:DisabilityOpeningDate/text()|//my:DisabilityClosingDate/text()|//my:ClosingDate/text()"));
@@ -221,6 +214,9 @@ namespace Tests
 						"print //my:AppealPurpose/text()|//my:AppealType/text()|//my:DoctorVisits[1]/my:DVPlace/text()|//my:DoctorVisits[1]/my:DVPurpose/text()");
 					Assert.Equal(cases[i, 2], Out(o));
 				}
+				// The coupon is made anew on each switch to it, its appeal type too.
+				Assert.Equal("1|2", Out(host.Run(Form, "set //my:Type 3", "view Стат талон", "print //my:AppealType/text()", "view Форма приема",
+					"set //my:Type 1", "view Стат талон", "print //my:AppealType/text()")));
 			}
 		}
 
@@ -230,10 +226,11 @@ namespace Tests
 			using (FormHost host = new FormHost())
 			{
 				// The fifth visit has two codes for the last diagnosis row; the sixth (this one) finds no visit row.
-				string[] codes = { "A09", "B01.9", "E10.9", "A09", "E11.9</my:ICDDiagnosis><my:ICDDiagnosisReadable/><my:ICDId/></my:ICD><my:ICD><my:ICDDiagnosis>E66.0" };
+				host.Sql("database.mdb", People);
+				string[] codes = { "A09", "B01.9", "E10.9", "A09", "E11.9;insert //my:ICD;set //my:ICD[2]/my:ICDDiagnosis E66.0" };
 				for (int i = 0; i < 5; i++)
-					Visit(host, i + ".xml", i == 0 ? "" : (i - 1) + ".xml", "2026-01-0" + (i + 1), codes[i]);
-				string o = host.Run(Form, "set //my:PreviousFile 4.xml", "set //my:Date 2026-01-09", "view Стат талон", "print //my:DVDate/text()|//my:DiagnosisICD/text()");
+					Save(host, "set //my:Date 2026-01-0" + (i + 1) + (i == 0 ? "" : ";" + Previous) + ";set //my:ICDDiagnosis " + codes[i]);
+				string o = host.Run(Form, Cmds(string.Join(";", Petrov), "set //my:Date 2026-01-09;" + Previous + ";view Стат талон", "print //my:DVDate/text()|//my:DiagnosisICD/text()"));
 				Assert.Equal("2026-01-01|2026-01-02|2026-01-03|2026-01-04|2026-01-05|A09|B01.9|E10.9|E11.9", Out(o));
 			}
 		}
@@ -243,9 +240,9 @@ namespace Tests
 		{
 			using (FormHost host = new FormHost())
 			{
-				Visit(host, "closed.xml", "", "2026-01-05", "J20.9", "<my:DDType>1</my:DDType><my:DDSeries>АБ</my:DDSeries><my:DDNumber>123</my:DDNumber>" +
-					"<my:DDAction>3</my:DDAction><my:DDOpeningDate>2026-01-01</my:DDOpeningDate><my:DDClosingDate>2026-01-05</my:DDClosingDate>");
-				string o = host.Run(Form, Cmds("set //my:PreviousFile closed.xml;set //my:Date 2026-01-09;" + Certificate + "1", "set //my:DDOpeningDate 2026-01-09;view Стат талон",
+				host.Sql("database.mdb", People);
+				Save(host, "set //my:Date 2026-01-05;" + Certificate + "3", "set //my:DDOpeningDate 2026-01-01;set //my:DDClosingDate 2026-01-05");
+				string o = host.Run(Form, Cmds(string.Join(";", Petrov), "set //my:Date 2026-01-09;" + Previous + ";" + Certificate + "1", "set //my:DDOpeningDate 2026-01-09;view Стат талон",
 					"print //my:DisabilityOpeningDate/text()|//my:ClosingDate/text()"));
 				Assert.Equal("ALERT: Обнаружено, что данный лист нетрудоспособности был уже закрыт в одном из предыдущих посещений.|" +
 					"ALERT: Обнаружено, что данный лист нетрудоспособности был уже открыт в одном из предыдущих посещений.|2026-01-09|2026-01-05", Out(o));

@@ -737,6 +737,7 @@ namespace Форма_приема
                 SetNullValue(dom.selectSingleNode("//my:DisabilityOpeningDate"));
                 SetNullValue(dom.selectSingleNode("//my:DisabilityClosingDate"));
                 SetNullValue(dom.selectSingleNode("//my:ClosingDate"));
+                SetNullValue(dom.selectSingleNode("//my:AppealType"));
 
                 // подготовка строк для открытия файлов
                 string prevFile = dom.selectSingleNode("//my:PreviousFile").text;

@@ -53,6 +53,11 @@ namespace InfoPathHost
 							}
 							break;
 						case "insert":
+							if (Nodes(doc, rest).Count == 0)
+							{
+								doc.InsertFragment(rest);
+								break;
+							}
 							node = Select(doc, rest);
 							node.ParentNode.InsertAfter(node.CloneNode(true), node);
 							break;

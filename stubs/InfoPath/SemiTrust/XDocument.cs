@@ -105,6 +105,14 @@ namespace Microsoft.Office.Interop.InfoPath.SemiTrust
 		 *       (the assembly is loaded by name from the host's folder, the app folder)
 		 *   <xsf:views default="Журнал">  the view open first
 		 *     <xsf:view name="Журнал"/> ... every view SwitchView may name
+ *     <xsf:view name="Форма приема"><xsf:editing>  optional and repeating sections: where the
+ *         host's insert finds none to copy, it inserts the fragment of the xmlToEdit whose item
+ *         ends in the element it names, into parent (taken from container), before the first of
+ *         followingSiblings that is there (without them or with none there, at the end)
+ *       <xsf:xmlToEdit item="/my:Root/my:DisabilityData" container="/my:Root"><xsf:editWith><xsf:fragmentToInsert>
+ *         <xsf:chooseFragment parent="." followingSiblings="my:ICDCodeQuery"><my:DisabilityData>...</my:DisabilityData></xsf:chooseFragment>
+ *       </xsf:fragmentToInsert></xsf:editWith></xsf:xmlToEdit>
+ *     </xsf:editing></xsf:view>
 		 *   </xsf:views>
 		 *   <xsf:fileNew><xsf:initialXmlDocument href="template.xml"/></xsf:fileNew>
 		 *   <xsf:query initOnLoad="yes">  main data source of a database form (optional);
@@ -135,6 +143,7 @@ namespace Microsoft.Office.Interop.InfoPath.SemiTrust
 		readonly List<object> _initOnLoad = new List<object>();
 		internal readonly List<string> Views = new List<string>();
 		internal readonly XmlNamespaceManager Ns;
+		readonly XmlNodeList _edits;
 		int _quiet;
 
 		internal XDocument(Application app, string xsnPath, XmlDocument doc)
@@ -170,6 +179,7 @@ namespace Microsoft.Office.Interop.InfoPath.SemiTrust
 				_adapters.Add(dataObject.QueryAdapter);
 				if (o.GetAttribute("initOnLoad") == "yes") _initOnLoad.Add(dataObject);
 			}
+			_edits = manifest.SelectNodes("//xsf:xmlToEdit", m);
 			XmlElement views = (XmlElement)manifest.SelectSingleNode("//xsf:views", m);
 			foreach (XmlElement v in views.SelectNodes("xsf:view", m)) Views.Add(v.GetAttribute("name"));
 			View = new View(this, views.GetAttribute("default"));
@@ -304,6 +314,21 @@ namespace Microsoft.Office.Interop.InfoPath.SemiTrust
 				while (ex is TargetInvocationException && ex.InnerException != null) ex = ex.InnerException;
 				Console.WriteLine("ERROR: {0}: {1}", ex.GetType().FullName, ex.Message);
 			}
+		}
+
+		/// <summary>Inserts the fragment of the xmlToEdit for the element that path names last (format above).</summary>
+		internal XmlNode InsertFragment(string path)
+		{
+			string name = Regex.Match(path, @"([\w.:-]+)(\[[^\]]*\])?$").Groups[1].Value;
+			foreach (XmlElement edit in _edits)
+				if (edit.GetAttribute("item").EndsWith("/" + name))
+				{
+					XmlElement choose = (XmlElement)edit.GetElementsByTagName("chooseFragment", Xsf)[0];
+					XmlNode parent = _doc.SelectSingleNode(edit.GetAttribute("container"), Ns).SelectSingleNode(choose.GetAttribute("parent"), Ns);
+					string following = choose.GetAttribute("followingSiblings");
+					return parent.InsertBefore(_doc.ImportNode(choose.FirstChild, true), following == "" ? null : parent.SelectSingleNode(following, Ns));
+				}
+			throw new ArgumentException("No node " + path);
 		}
 
 		internal XmlDocument Xml { get { return _doc; } }
