@@ -99,6 +99,11 @@ namespace Tests
 			{
 				host.Sql("database.mdb", "update Settings set Login = 'doctor';");
 				Assert.Matches("<d:Settings Login=\"doctor\" .*ServerUri=\"net.tcp://localhost:9000/BAL\"", host.Run("Настройки", "print //d:Settings"));
+				host.Run("Настройки", "set //d:Settings/@Login nurse", "set //d:Settings/@Signature Кузнецова Е.В.", "submit");
+				Assert.Equal("nurse|Кузнецова Е.В.", host.Sql("database.mdb", "select Login, Signature from Settings;").Trim());
+				string o = host.Run("Форма приема", "print //my:Signature");
+				Assert.DoesNotContain("ALERT", o);
+				Assert.Contains(">Кузнецова Е.В.</my:Signature>", o);
 			}
 		}
 

@@ -3,7 +3,8 @@
 // standard input, one a line, in place of the user's clicks and typing:
 //   set <xpath> <value>    insert <xpath>    remove <xpath>    click <button> [<xpath>]
 //   view <name>            submit            print [<xpath>]   close
-// An <xpath> written <DataObject>:<xpath> is taken in that data object's DOM.
+// An <xpath> written <DataObject>:<xpath> is taken in that data object's DOM. submit raises
+// OnSubmitRequest; a form with none whose main data source is a database writes back its changed rows.
 using System;
 using System.IO;
 using System.Text;
@@ -75,8 +76,9 @@ namespace InfoPathHost
 							doc.View.SwitchView(rest);
 							break;
 						case "submit":
-							if (!doc.Raise(InfoPathEventType.OnSubmitRequest, null, new DocReturnEvent { XDocument = doc }))
-								throw new InvalidOperationException("The form has no submit");
+							if (doc.Raise(InfoPathEventType.OnSubmitRequest, null, new DocReturnEvent { XDocument = doc })) break;
+							if (doc.QueryAdapter is ADOAdapter) ((ADOAdapter)doc.QueryAdapter).Submit();
+							else throw new InvalidOperationException("The form has no submit");
 							break;
 						case "print":
 							if (rest == "") Console.WriteLine(doc.Xml.OuterXml);

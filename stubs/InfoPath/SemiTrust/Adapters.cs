@@ -2,9 +2,11 @@
 // query, run here through the Jet stand-in), XMLFileAdapter (an XML file) and DataObject (a
 // secondary data source with its own DOM).
 using System;
+using System.Collections.Generic;
 using System.Data.OleDb;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using System.Xml;
 
@@ -16,6 +18,9 @@ namespace Microsoft.Office.Interop.InfoPath.SemiTrust
 		internal const string D = "http://schemas.microsoft.com/office/infopath/2003/ado/dataFields";
 
 		readonly XmlDocument _target;
+		// The rows Query put in the DOM, each with the values the query returned and the texts written.
+		readonly List<Tuple<XmlElement, object[], string[]>> _rows = new List<Tuple<XmlElement, object[], string[]>>();
+		string[] _columns;
 
 		internal ADOAdapter(XmlDocument target, string connection, string command)
 		{
@@ -49,19 +54,63 @@ namespace Microsoft.Office.Interop.InfoPath.SemiTrust
 				using (OleDbDataReader reader = new OleDbCommand(Command, conn).ExecuteReader())
 				{
 					fields.RemoveAll();
+					_rows.Clear();
+					_columns = new string[reader.FieldCount];
+					for (int i = 0; i < _columns.Length; i++) _columns[i] = reader.GetName(i);
 					while (reader.Read())
 					{
 						XmlElement row = _target.CreateElement("d", table, D);
-						for (int i = 0; i < reader.FieldCount; i++)
+						object[] values = new object[reader.FieldCount];
+						string[] texts = new string[values.Length];
+						reader.GetValues(values);
+						for (int i = 0; i < values.Length; i++)
 						{
-							object v = reader.GetValue(i);
-							row.SetAttribute(XmlConvert.EncodeLocalName(reader.GetName(i)),
-								v is DateTime ? ((DateTime)v).ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture)
+							object v = values[i];
+							texts[i] = v is DateTime ? ((DateTime)v).ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture)
 								: v is bool ? XmlConvert.ToString((bool)v)
-								: Convert.ToString(v, CultureInfo.InvariantCulture));
+								: Convert.ToString(v, CultureInfo.InvariantCulture);
+							row.SetAttribute(XmlConvert.EncodeLocalName(_columns[i]), texts[i]);
 						}
 						fields.AppendChild(row);
+						_rows.Add(Tuple.Create(row, values, texts));
 					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// Writes back each row of Query whose attributes changed since, as a database form's submit
+		/// does: an update of its table's columns, the row found by the values the query returned for
+		/// it (NULL by "is null"); a changed attribute left empty is NULL, a date column's text a date
+		/// again, an unchanged one keeps its value. No inserts or deletes.
+		/// </summary>
+		public void Submit()
+		{
+			using (OleDbConnection conn = new OleDbConnection(Connection))
+			{
+				conn.Open();
+				foreach (Tuple<XmlElement, object[], string[]> row in _rows)
+				{
+					string[] texts = new string[_columns.Length];
+					for (int i = 0; i < texts.Length; i++) texts[i] = row.Item1.GetAttribute(XmlConvert.EncodeLocalName(_columns[i]));
+					if (texts.SequenceEqual(row.Item3)) continue;
+					object[] values = new object[texts.Length];
+					List<object> parameters = new List<object>();
+					string set = "", where = "";
+					for (int i = 0; i < texts.Length; i++)
+					{
+						values[i] = texts[i] == row.Item3[i] ? row.Item2[i] : texts[i] == "" ? DBNull.Value
+							: row.Item2[i] is DateTime ? DateTime.Parse(texts[i], CultureInfo.InvariantCulture) : (object)texts[i];
+						set += (i > 0 ? "," : "") + "[" + _columns[i] + "]=?";
+						where += (i > 0 ? " and " : "") + "[" + _columns[i] + (row.Item2[i] is DBNull ? "] is null" : "]=?");
+						if (!(row.Item2[i] is DBNull)) parameters.Add(row.Item2[i]);
+					}
+					OleDbCommand command = new OleDbCommand("update [" + row.Item1.LocalName + "] set " + set + " where " + where, conn);
+					foreach (object v in values.Concat(parameters)) command.Parameters.AddWithValue("?", v);
+					command.ExecuteNonQuery();
+					// A later submit finds the row by what it now holds.
+					values.CopyTo(row.Item2, 0);
+					texts.CopyTo(row.Item3, 0);
 				}
 			}
 		}
