@@ -151,10 +151,8 @@ namespace DocTemplate
 
                 OnSubstituating(args);
 
-                // UseDefaultValue outranks Cancel here, so a cancelled field is still replaced
-                // when defaults are on. The OpenOffice and xlsx paths honour Cancel first.
-                if ((!args.Cancel && (args.Value != null
-                  || substituations.ContainsKey(target))) || UseDefaultValue)
+                if (!args.Cancel && (args.Value != null
+                  || substituations.ContainsKey(target) || UseDefaultValue))
                 {
                     // The new run takes the prefix the hyperlink uses for the main namespace, so
                     // it serializes with the same prefix.
@@ -167,9 +165,12 @@ namespace DocTemplate
                     xrun.AppendChild(xtext);
 
                     // The whole hyperlink, with its own runs and formatting, becomes one plain run
-                    // holding only the text. No Substituated event is raised on this path.
+                    // holding only the text.
                     xlink.ParentNode.ReplaceChild(xrun, xlink);
+                    OnSubstituated(new SubstituatedEventArgs(substituations, target, value));
                 }
+                else
+                    xlink.RemoveAttribute("id", "http://schemas.openxmlformats.org/officeDocument/2006/relationships");
             }
 
             xdoc.Save(filePath);

@@ -197,10 +197,9 @@ namespace DocTemplate
 
             // Begin index tracking all the strings in xml file.
             XmlElement xsst = (XmlElement)xshared.GetElementsByTagName("sst")[0];
-            // Every "t" element in the file is counted, including rich-text runs inside one "si".
-            // An "si" with two runs then adds two list entries, and the positions after it no
-            // longer match the real "si" order.
-            XmlNodeList xtexts = xshared.GetElementsByTagName("t");
+            // Each "si" is one entry (its whole text, rich-text runs included), so positions match
+            // the "si" order.
+            XmlNodeList xtexts = xshared.GetElementsByTagName("si");
 
             foreach (XmlNode text in xtexts)
             {
@@ -242,9 +241,9 @@ namespace DocTemplate
                 }
             }
 
-            // uniqueCount is set to the number of mapped substitutions, not the total number of
-            // strings in the table. count is removed rather than recomputed.
-            xsst.SetAttribute(_UniqueCountAttr, strToPos.Count.ToString());
+            // uniqueCount is the number of strings in the table. count is removed rather than
+            // recomputed.
+            xsst.SetAttribute(_UniqueCountAttr, strList.Count.ToString());
             xsst.RemoveAttribute(_CountAttr);
             xshared.Save(path);
 
@@ -305,8 +304,9 @@ namespace DocTemplate
                 if (!args.Cancel && (substituations.ContainsKey(target)
                   || args.Value != null || UseDefaultValue))
                 {
-                    // We use cell range to locate specific node.
-                    string cellRange = xlink.GetAttribute(_refAttribute);
+                    // We use cell range to locate specific node; a merged range's link belongs to
+                    // its first cell.
+                    string cellRange = xlink.GetAttribute(_refAttribute).Split(':')[0];
                     
                     // To avoid saving unused nodes into final content.
                     xlink.ParentNode.RemoveChild(xlink);

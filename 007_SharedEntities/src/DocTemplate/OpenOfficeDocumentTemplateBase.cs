@@ -58,6 +58,7 @@ namespace DocTemplate
         {
             XmlDocument xcontent = new XmlDocument();
             xcontent.XmlResolver = null;
+            xcontent.PreserveWhitespace = true;
             string contentFile = Path.Combine(tempFolder.FolderName, _ContentFilePath);
 
             xcontent.Load(contentFile);
