@@ -54,13 +54,9 @@ namespace InfoPathHost
 							}
 							break;
 						case "insert":
-							if (Nodes(doc, rest).Count == 0)
-							{
-								doc.InsertFragment(rest);
-								break;
-							}
-							node = Select(doc, rest);
-							node.ParentNode.InsertAfter(node.CloneNode(true), node);
+							node = Nodes(doc, rest)[0];
+							if (node == null) doc.InsertFragment(rest);
+							else node.ParentNode.InsertAfter(node.CloneNode(true), node);
 							break;
 						case "remove":
 							node = Select(doc, rest);
