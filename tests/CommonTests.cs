@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
 using EVROVEL.Policlinica.Common;
 using EVROVEL.Policlinica.Common.Population;
 using EVROVEL.Policlinica.Common.Preventives;
@@ -94,4 +95,20 @@ public class CommonTests
 		Assert.NotNull(back.Diagnosis.Dispensary);
 		Assert.True(back.IsValid);
 	}
+
+	[Fact]
+	public void FilterSerializesWithoutTheFormsHandlers()
+	{
+		var filter = new PopulationFilter();
+		filter.FirstName.Value = "Анна";
+		filter.FirstName.FilterChanged += OnFilterChanged;
+		filter.PopulationFilerChanged += OnFilterChanged;
+		var formatter = new BinaryFormatter();
+		var stream = new MemoryStream();
+		formatter.Serialize(stream, filter);
+		stream.Position = 0;
+		Assert.Equal("Анна", ((PopulationFilter)formatter.Deserialize(stream)).FirstName.Value);
+	}
+
+	void OnFilterChanged() { }
 }

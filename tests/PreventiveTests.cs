@@ -1,11 +1,16 @@
 using System;
 using System.Globalization;
+using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Threading;
 using EVROVEL.Policlinica.ClientSide.Interface.Common;
 using EVROVEL.Policlinica.Common.Preventives;
 using Xunit;
 
 // Preventive questionnaires (006 Preventives/), run under ru-RU: answers are read with a decimal comma.
+// They run apart from the other tests, since one of them moves the process to another time zone.
+[CollectionDefinition("Preventive", DisableParallelization = true)]
+[Collection("Preventive")]
 public class PreventiveTests
 {
 	static PreventiveXmlSchema Questionnaire()
@@ -95,5 +100,51 @@ public class PreventiveTests
 	{
 		Assert.Throws<ClientException>(() => PreventiveXmlSchema.ParseXMLSchema(
 			"<xs:schema xmlns:xs='http://www.w3.org/2001/XMLSchema'><xs:element name='A' type='xs:nosuch'/></xs:schema>"));
+	}
+
+	[Fact]
+	public void QuestionnaireWithItsSchemaBuiltRoundTripsThroughBinaryFormatter()
+	{
+		var schema = Questionnaire();
+		string xsd = schema.CreateXMLSchemaText();
+		var formatter = new BinaryFormatter();
+		var stream = new MemoryStream();
+		formatter.Serialize(stream, schema);
+		stream.Position = 0;
+		Assert.Equal(xsd, ((PreventiveXmlSchema)formatter.Deserialize(stream)).CreateXMLSchemaText());
+	}
+
+	[Fact]
+	public void FractionalAnswerKeepsItsValueWhereThePointIsTheSeparator()
+	{
+		var culture = Thread.CurrentThread.CurrentCulture;
+		Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+		try
+		{
+			var height = new NumberValue { IsFloat = true };
+			height.Value = "180.5";
+			Assert.Equal(180.5, height.Value);
+		}
+		finally { Thread.CurrentThread.CurrentCulture = culture; }
+	}
+
+	[Fact]
+	public void DateAnswerIsWrittenInUtcAndReadBackAsLocalTime()
+	{
+		string zone = Environment.GetEnvironmentVariable("TZ");
+		Environment.SetEnvironmentVariable("TZ", "Europe/Moscow");
+		TimeZoneInfo.ClearCachedData();
+		try
+		{
+			var date = new DateTimeValue { Value = new DateTime(2024, 3, 5, 9, 30, 0) };
+			Assert.Equal("2024-03-05T06:30:00.000Z", date.ValueString);
+			date.Value = date.ValueString;
+			Assert.Equal(new DateTime(2024, 3, 5, 9, 30, 0), date.Value);
+		}
+		finally
+		{
+			Environment.SetEnvironmentVariable("TZ", zone);
+			TimeZoneInfo.ClearCachedData();
+		}
 	}
 }

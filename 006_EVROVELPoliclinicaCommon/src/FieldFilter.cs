@@ -69,6 +69,7 @@ namespace EVROVEL.Policlinica.Common
         /// <summary>
         /// Событие излучается при каждой установке признака использования фильтра
         /// </summary>
+        [field: NonSerialized]
         public event FilterChangedDelegate FilterChanged;
     }
 }

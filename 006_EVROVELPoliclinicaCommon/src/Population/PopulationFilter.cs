@@ -148,6 +148,7 @@ namespace EVROVEL.Policlinica.Common.Population
             set { _сases_FindAll = value; }
         }
 
+        [field: NonSerialized]
         public event PopulationFilterChangedDelegate PopulationFilerChanged;
         
         /// <summary>

@@ -34,7 +34,9 @@ namespace EVROVEL.Policlinica.Common.Preventives
         [DataMember]
         private string _falseText = "НЕТ";
 
+        [NonSerialized]
         private XmlSchemaSimpleType _simpleType;
+        [NonSerialized]
         private XmlSchemaElement _element;
 
         /// <summary>

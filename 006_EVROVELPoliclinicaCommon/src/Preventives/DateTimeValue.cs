@@ -31,11 +31,14 @@ namespace EVROVEL.Policlinica.Common.Preventives
         [DataMember]
         private DateTime _datetime = DateTime.Now;
         /// <summary>
-        /// 'Z' is a literal here, so parsing and formatting add no time-zone conversion.
+        /// 'Z' is a literal here: the text is written in UTC and read back as local time.
+        /// Static, so a deserialized value that ran no field initializers has it too.
         /// </summary>
-        private string _dateTimePattern = "yyyy-MM-ddTHH:mm:ss.fff'Z'";
+        private static readonly string _dateTimePattern = "yyyy-MM-ddTHH:mm:ss.fff'Z'";
 
+        [NonSerialized]
         private XmlSchemaSimpleType _simpleType;
+        [NonSerialized]
         private XmlSchemaElement _element;
 
 
@@ -128,9 +131,9 @@ namespace EVROVEL.Policlinica.Common.Preventives
                     // Text must match the pattern exactly, including milliseconds and the trailing
                     // 'Z'. For example, "2000-01-31T08:05:00.000Z" matches.
                     if (System.DateTime.TryParseExact(value.ToString(), _dateTimePattern,
-                                                      dtFmt, System.Globalization.DateTimeStyles.None, out convResult))
+                                                      dtFmt, System.Globalization.DateTimeStyles.AssumeUniversal, out convResult))
                     {
-                        // DateTimeStyles.None leaves the parsed Kind unspecified.
+                        // AssumeUniversal takes the text as UTC and gives the local time.
                         _datetime = convResult;
                     }
                     else
@@ -145,7 +148,7 @@ namespace EVROVEL.Policlinica.Common.Preventives
         public override string ValueString
         {
             // Uses the same pattern as the parser, so ValueString can be fed back into Value.
-            get { return _datetime.ToString(_dateTimePattern); }
+            get { return _datetime.ToUniversalTime().ToString(_dateTimePattern); }
         }
 
         /// <summary>

@@ -69,11 +69,13 @@ namespace EVROVEL.Policlinica.Common.Preventives
     /// <summary>
     /// XML SimpleType
     /// </summary>
+    [NonSerialized]
     private XmlSchemaSimpleType _simpleType;
 
     /// <summary>
     /// XML Element
     /// </summary>
+    [NonSerialized]
     private XmlSchemaElement _element;
 
     /// <summary>

@@ -50,7 +50,9 @@ namespace EVROVEL.Policlinica.Common.Preventives
         [DataMember]
         private bool _isFloat = false;
 
+        [NonSerialized]
         private XmlSchemaSimpleType _simpleType;
+        [NonSerialized]
         private XmlSchemaElement _element;
 
         /// <summary>
@@ -120,10 +122,10 @@ namespace EVROVEL.Policlinica.Common.Preventives
                     return;
                 }
 
-                // если привели к строке, то меняем у числа "." на ","
-                string tmpString = value.ToString().Replace(".", ",");
-                // Parsing uses the current culture. The dot-to-comma swap means "3.5" becomes
-                // "3,5", which parses as 3.5 only where the comma is the decimal separator.
+                // если привели к строке, то меняем у числа "." на десятичный разделитель
+                string tmpString = value.ToString().Replace(".", CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator);
+                // Parsing uses the current culture. The point is swapped for the culture's decimal
+                // separator, so "3.5" parses as 3.5 under ru-RU ("3,5") and en-US alike.
                 int result = 0;
                 double resVal = 0;
 

@@ -34,9 +34,11 @@ namespace EVROVEL.Policlinica.Common.Preventives
 
         /// <summary>
         /// Caches of the last GetXmlSchemaSimpleType and GetXmlSchemaElement results. They stay
-        /// null until those methods run.
+        /// null until those methods run, and are not serialized.
         /// </summary>
+        [NonSerialized]
         private XmlSchemaSimpleType _simpleType;
+        [NonSerialized]
         private XmlSchemaElement _element;
 
         /// <summary>

@@ -6,6 +6,7 @@ namespace EVROVEL.Policlinica.Common.Visit
     /// <summary>
     /// Plain holder; nothing here checks that FinishDate is not before StartDate.
     /// </summary>
+    [Serializable]
     public class IllnessTalonProlongData
     {
         public Guid? Id { get; set; }
