@@ -78,9 +78,10 @@ public class DocTemplateTests
 	{
 		const string s = "http://schemas.openxmlformats.org/spreadsheetml/2006/main";
 		var t = new MsXlsxHLTemplate(Zip("xl/worksheets/sheet1.xml",
-			"<worksheet xmlns=\"" + s + "\" " + R + "><sheetData><row r=\"1\"><c r=\"A1\"/><c r=\"B1\" t=\"s\"><v>0</v></c></row>"
+			"<worksheet xmlns=\"" + s + "\" " + R + "><sheetData><row r=\"1\"><c r=\"A1\"/><c r=\"B1\" t=\"s\"><v>0</v></c><c r=\"AA1\"/></row>"
 			+ "<row r=\"2\"><c r=\"A2\"/><c r=\"B2\"/><c r=\"C2\"/></row></sheetData><mergeCells count=\"1\"><mergeCell ref=\"A2:C2\"/></mergeCells>"
-			+ "<hyperlinks><hyperlink ref=\"A1\" r:id=\"rId1\"/><hyperlink ref=\"B1\" r:id=\"rId2\"/><hyperlink ref=\"A2:C2\" r:id=\"rId1\"/></hyperlinks></worksheet>",
+			+ "<hyperlinks><hyperlink ref=\"A1\" r:id=\"rId1\"/><hyperlink ref=\"B1\" r:id=\"rId2\"/><hyperlink ref=\"A2:C2\" r:id=\"rId1\"/>"
+			+ "<hyperlink ref=\"D1\" r:id=\"rId3\"/></hyperlinks></worksheet>",
 			"xl/worksheets/_rels/sheet1.xml.rels", Rels,
 			"xl/sharedStrings.xml", "<sst xmlns=\"" + s + "\" count=\"2\" uniqueCount=\"2\"><si><r><rPr><b/></rPr><t>Талон </t></r><r><t>пациента</t></r></si><si><t>сайт</t></si></sst>"));
 		var d = t.GetDocument(Values);
@@ -93,6 +94,18 @@ public class DocTemplateTests
 		Assert.Equal(v.InnerText, sheet.SelectSingleNode("//m:c[@r='A2'][@t='s']/m:v", nm).InnerText);
 		Assert.Equal("rId2", sheet.SelectSingleNode("//m:hyperlink[@ref='B1']/@r:id", nm).Value);
 		Assert.Single(sheet.SelectNodes("//m:hyperlink", nm));
+		// A cancelled field keeps no link to its removed relationship; a handler's text and the
+		// default (here for a field with no value, on a cell with no element yet) are text cells.
+		t.UseDefaultValue = true;
+		t.DefaultValue = "—";
+		int calls = 0;
+		t.Substituating += (o, e) => { if (e.Target == "LastName" && calls++ == 0) e.Cancel = true; else if (e.Target == "LastName") e.Value = "Петров"; };
+		sheet = Part(t.GetDocument(Values), "xl/worksheets/sheet1.xml", s, out nm);
+		Assert.Equal("rId2", sheet.SelectSingleNode("//m:hyperlink/@r:id", nm).Value);
+		Assert.Single(sheet.SelectNodes("//m:hyperlink", nm));
+		Assert.Equal("str Петров", sheet.SelectSingleNode("//m:c[@r='A2']/@t", nm).Value + " " + sheet.SelectSingleNode("//m:c[@r='A2']", nm).InnerText);
+		var d1 = (XmlElement)sheet.SelectSingleNode("//m:row[@r='1']/m:c[3]", nm);
+		Assert.Equal("D1 str —", d1.GetAttribute("r") + " " + d1.GetAttribute("t") + " " + d1.InnerText);
 	}
 
 	[Theory]
@@ -104,12 +117,14 @@ public class DocTemplateTests
 		var content = Zip("content.xml",
 			"<office:document-content xmlns:office=\"urn:oasis:names:tc:opendocument:xmlns:office:1.0\" xmlns:text=\"" + text + "\" xmlns:xlink=\"http://www.w3.org/1999/xlink\">"
 			+ "<office:body><text:p><text:a xlink:href=\"field:LastName\">Фамилия</text:a> и <text:a xlink:href=\"http://example.org/\">сайт</text:a></text:p>"
-			+ "<text:p><text:a xlink:href=\"field:LastName\">Ф</text:a> <text:a xlink:href=\"field:FirstName\">И</text:a></text:p></office:body></office:document-content>");
+			+ "<text:p><text:a xlink:href=\"field:LastName\">Ф</text:a> <text:a xlink:href=\"field:FirstName\">И</text:a> <text:a xlink:href=\"field:MiddleName\">О</text:a></text:p></office:body></office:document-content>");
 		DocumentTemplate t = type == ".odt" ? (DocumentTemplate)new OpenOfficeOdtTemplate(content) : new OpenOfficeOdsTemplate(content);
+		t.UseDefaultValue = true;
+		t.DefaultValue = "—";
 		XmlNamespaceManager nm;
 		var doc = Part(t.GetDocument(new Dictionary<string, object>(Values) { { "FirstName", "Иван" } }), "content.xml", text, out nm);
 		Assert.Equal("Иванов и сайт", doc.SelectSingleNode("//m:p", nm).InnerText);
-		Assert.Equal("Иванов Иван", doc.SelectNodes("//m:p", nm)[1].InnerText);
+		Assert.Equal("Иванов Иван —", doc.SelectNodes("//m:p", nm)[1].InnerText);
 		Assert.Equal("http://example.org/", doc.SelectSingleNode("//m:a/@x:href", nm).Value);
 		Assert.Single(doc.SelectNodes("//m:a", nm));
 	}

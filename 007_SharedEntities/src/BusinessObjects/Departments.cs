@@ -53,16 +53,13 @@ namespace BusinessObjects
                 RaisePropertyChanged(new PropertyChangedEventArgs("Value"));
             }
         }
-        /// <summary>
-        /// Unlike the other setters this raises no change notification, so bindings to LPU_Descr do
-        /// not refresh when it is set.
-        /// </summary>
         public String LPU_Descr
         {
             get { return _LPU_Descr; }
             set
             {
                 _LPU_Descr = value;
+                RaisePropertyChanged(new PropertyChangedEventArgs("LPU_Descr"));
             }
         }
 

@@ -77,7 +77,9 @@ namespace BusinessObjects
         public new bool Remove(T obj)
         {
             // The parent is notified before removal and even when the item is not in the list; the
-            // item's handler is not unsubscribed.
+            // item's handler is unsubscribed.
+            ((BLToolkit.EditableObjects.EditableObject)obj).PropertyChanged -=
+                new PropertyChangedEventHandler(RaisePropertyChanged);
             RaisePropertyChanged(this, new PropertyChangedEventArgs(String.Empty));
             return base.Remove(obj);
         }

@@ -95,8 +95,8 @@ namespace DocTemplate
                 string target = xrel.GetAttribute("Target");
                 string relId = xrel.GetAttribute(_IdAttr);
 
-                // Unlike the xlsx version, every matched link is taken whether or not a
-                // substitution exists for it. That lets the default value or a handler fill it.
+                // Every matched link is taken whether or not a substitution exists for it. That
+                // lets the default value or a handler fill it.
                 if (!string.IsNullOrEmpty(relId) && !string.IsNullOrEmpty(target)
                   && !string.IsNullOrEmpty(target = matcher.GetSubstituationTarget(target)))
                 {

@@ -35,6 +35,8 @@ namespace DocTemplate
         private const string _CellTag = "c";
         private const string _CoordsAttribute = "r";
         private const string _ShareStringsType = "s";
+        private const string _StringType = "str";
+        private const string _RowTag = "row";
 
         private static List<string> _requiredArchiveContent = null;
 
@@ -116,11 +118,10 @@ namespace DocTemplate
                 string relId = xrel.GetAttribute(_IdAttr);
 
                 // The assignment inside the condition swaps the raw link target for the matched
-                // field name. Links whose field is not among the substitutions stay in the file
-                // untouched.
+                // field name. Every field link is taken, whether or not a substitution exists for
+                // it, so the default value or a handler can fill it.
                 if (!string.IsNullOrEmpty(relId) && !string.IsNullOrEmpty(target)
-                  && !string.IsNullOrEmpty(target = matcher.GetSubstituationTarget(target))
-                  && substituations.ContainsKey(target))
+                  && !string.IsNullOrEmpty(target = matcher.GetSubstituationTarget(target)))
                 {
                     // Dictionary.Add throws on a repeated relationship Id, so each Id must be
                     // unique within one rels file.
@@ -137,7 +138,7 @@ namespace DocTemplate
             }
 
             // The file is rewritten even when nothing matched. The sheet's hyperlink elements
-            // still point at the removed Ids until Substituate deletes them.
+            // still point at the removed Ids until Substituate deletes them, filled or not.
             xrels.Save(filePath);
 
             return targets;
@@ -269,7 +270,7 @@ namespace DocTemplate
             foreach (XmlElement xcell in xcells)
             {
                 // Throws if two cells share a reference. A hyperlink whose ref has no matching
-                // cell later fails at the cells lookup.
+                // cell gets a new one.
                 cells.Add(xcell.GetAttribute(_CoordsAttribute), xcell);
             }
 
@@ -311,10 +312,39 @@ namespace DocTemplate
                     // To avoid saving unused nodes into final content.
                     xlink.ParentNode.RemoveChild(xlink);
 
-                    XmlElement xcell = cells[cellRange];
-                    // Shared status depends only on the supplied value. A handler's args.Value is
-                    // still written as a plain number cell when the supplied value was numeric.
-                    bool isShared = sharedStringsIndex.ContainsKey(target);
+                    XmlElement xcell;
+                    if (!cells.TryGetValue(cellRange, out xcell))
+                    {
+                        // A link on a cell with no element yet: the cell is made in its row (made
+                        // too when missing), before the cell or row that follows it.
+                        string row = cellRange.TrimStart("ABCDEFGHIJKLMNOPQRSTUVWXYZ".ToCharArray());
+                        XmlNamespaceManager nm = new XmlNamespaceManager(xsheet.NameTable);
+                        nm.AddNamespace("m", _MainNamespace);
+                        XmlElement xrow = (XmlElement)xsheet.SelectSingleNode("//m:row[@r=" + row + "]", nm);
+                        if (xrow == null)
+                        {
+                            xrow = xsheet.CreateElement(_RowTag, _MainNamespace);
+                            xrow.SetAttribute(_CoordsAttribute, row);
+                            xsheet.SelectSingleNode("//m:sheetData", nm).InsertBefore(xrow, xsheet.SelectSingleNode("//m:row[@r>" + row + "]", nm));
+                        }
+                        XmlNode xnext = null;
+                        foreach (XmlElement xother in xrow.GetElementsByTagName(_CellTag, _MainNamespace))
+                        {
+                            // In one row a longer reference, or an equally long one sorting after
+                            // it, is a cell further right.
+                            string other = xother.GetAttribute(_CoordsAttribute);
+                            if (xnext == null && (other.Length > cellRange.Length
+                              || (other.Length == cellRange.Length && string.CompareOrdinal(other, cellRange) > 0)))
+                                xnext = xother;
+                        }
+                        xcell = xsheet.CreateElement(_CellTag, _MainNamespace);
+                        xcell.SetAttribute(_CoordsAttribute, cellRange);
+                        xrow.InsertBefore(xcell, xnext);
+                        cells.Add(cellRange, xcell);
+                    }
+                    // Only a supplied text value is shared. A handler's args.Value is written as
+                    // it is, as the default value is.
+                    bool isShared = args.Value == null && sharedStringsIndex.ContainsKey(target);
                     
                     // If value is not a number, we need to use shared strings.
                     if (!isShared)
@@ -343,7 +373,15 @@ namespace DocTemplate
                       : DefaultValue);
 
                     xvalue.InnerText = Convert.ToString(result);
+                    // Text that is not shared goes in the cell as a string.
+                    if (!isShared && !Utils.Data.IsNumber(xvalue.InnerText))
+                        xcell.SetAttribute(_TypeAttribute, _StringType);
                     OnSubstituated(new SubstituatedEventArgs(substituations, target, result));
+                }
+                else
+                {
+                    // Its relationship is gone, so the link goes too; the cell keeps its text.
+                    xlink.ParentNode.RemoveChild(xlink);
                 }
             }
 

@@ -74,9 +74,9 @@ namespace DocTemplate
                 string target = xlink.GetAttribute(_HrefAttribute, _XLinkNamespace);
                 target = matcher.GetSubstituationTarget(target);
 
-                // Only anchors whose field has a supplied value are replaced, so the default value
-                // or a handler value never fills a link that has no key in the dictionary.
-                if (target != null && substituations.ContainsKey(target))
+                // Every field anchor is taken, with or without a supplied value, so the default value
+                // or a handler value can fill a link that has no key in the dictionary.
+                if (target != null)
                     toSubst.Add(xlink);
             }
 
