@@ -14,7 +14,7 @@ namespace Server
             certificateData.UserName.Password = password;
             certificateData.ClientCertificate.Certificate = new System.Security.Cryptography.X509Certificates.X509Certificate2(certificatePath + "\\kgwcf.pfx", "");
             certificateData.ServiceCertificate.Authentication.RevocationMode = System.Security.Cryptography.X509Certificates.X509RevocationMode.NoCheck;
-            certificateData.ServiceCertificate.Authentication.CertificateValidationMode = System.ServiceModel.Security.X509CertificateValidationMode.None;
+            certificateData.ServiceCertificate.Authentication.CertificateValidationMode = System.ServiceModel.Security.X509CertificateValidationMode.PeerOrChainTrust;
 
             AddressHeader endpointIdentifier = AddressHeader.CreateAddressHeader("EVROVEL WCF Service", serverBALUri, 1);
             AddressHeader[] identifierCollection
@@ -36,7 +36,10 @@ namespace Server
             factory.Endpoint.Behaviors.Clear();
             factory.Endpoint.Behaviors.Add(certificateData);
 
-            return factory.CreateChannel();
+            IBussinessAccessLayer channel = factory.CreateChannel();
+            // The factory is released with its channel, closed or aborted.
+            ((ICommunicationObject)channel).Closed += delegate { factory.Abort(); };
+            return channel;
         }
 
         public static void Close(IBussinessAccessLayer channel)
@@ -44,6 +47,11 @@ namespace Server
             if (channel != null && ((IChannel)channel).State == CommunicationState.Opened)
             {
                 ((IChannel)channel).Close();
+            }
+            else if (channel != null)
+            {
+                // A channel that is not open, as after a failed call, cannot be closed: it is aborted.
+                ((IChannel)channel).Abort();
             }
         }
     }

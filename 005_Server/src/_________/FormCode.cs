@@ -84,7 +84,8 @@ namespace Настройки
             catch (Exception ee)
             {
                 thisXDocument.UI.Alert(@"Ошибка при попытке связи с сервером " + ee.Message);
-                // The connection is closed on both the failure and success paths.
+                // The connection is closed, or aborted when faulted, on both the failure and success
+                // paths.
                 Server.Connection.Close(connection);
                 return;
             }
