@@ -742,47 +742,52 @@ namespace Форма_приема
                 // подготовка строк для открытия файлов
                 string prevFile = dom.selectSingleNode("//my:PreviousFile").text;
                 LinkedList<FileStream> prevForms = new LinkedList<FileStream>();
-                // Walks the PreviousFile links backwards from this visit and pushes each file to
-                // the front of the list. The list therefore ends up ordered from the oldest visit
-                // to the newest, which is the order the stat coupon has to be filled in.
-                while (!String.IsNullOrEmpty(prevFile))
-                {
-                    // Each stream stays open until all chained forms have been applied.
-                    // FileShare.ReadWrite lets the submit code rewrite these same files
-                    // concurrently. If any file in the chain is missing, the constructor throws
-                    // and the streams already opened are left unclosed.
-                    prevForms.AddFirst(new FileStream(_path + "data\\" + prevFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite));
-                    XmlDocument prevForm = new XmlDocument();
-                    prevForm.XmlResolver = null;
-                    prevForm.Load(prevForms.First.Value);
-
-                    // namespace manager
-                    XmlNamespaceManager nmg = new XmlNamespaceManager(prevForm.NameTable);
-                    nmg.AddNamespace("my", _my);
-
-                    prevFile = prevForm.SelectSingleNode("//my:PreviousFile", nmg).InnerText;
-
-                    // The first Load consumed the stream only to read the link; rewinding lets the
-                    // second pass below Load the same stream again.
-                    prevForms.First.Value.Seek(0, SeekOrigin.Begin);
-                }
-
-                // открытие файлов
                 bool opening = true;
-                foreach (var stream in prevForms)
+                try
                 {
-                    XmlDocument prevForm = new XmlDocument();
-                    prevForm.XmlResolver = null;
-                    prevForm.Load(stream);
-                    
-                    this.SetStatTalonData<XmlDocument>(dom, prevForm, opening);
-                    opening = false;
-                }
+                    // Walks the PreviousFile links backwards from this visit and pushes each file to
+                    // the front of the list. The list therefore ends up ordered from the oldest visit
+                    // to the newest, which is the order the stat coupon has to be filled in.
+                    while (!String.IsNullOrEmpty(prevFile))
+                    {
+                        // Each stream stays open until all chained forms have been applied.
+                        // FileShare.ReadWrite lets the submit code rewrite these same files
+                        // concurrently. If any file in the chain is missing, the constructor throws
+                        // and the finally below closes the streams already opened.
+                        prevForms.AddFirst(new FileStream(_path + "data\\" + prevFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite));
+                        XmlDocument prevForm = new XmlDocument();
+                        prevForm.XmlResolver = null;
+                        prevForm.Load(prevForms.First.Value);
 
-                // закрытие файлов
-                foreach (var stream in prevForms)
+                        // namespace manager
+                        XmlNamespaceManager nmg = new XmlNamespaceManager(prevForm.NameTable);
+                        nmg.AddNamespace("my", _my);
+
+                        prevFile = prevForm.SelectSingleNode("//my:PreviousFile", nmg).InnerText;
+
+                        // The first Load consumed the stream only to read the link; rewinding lets the
+                        // second pass below Load the same stream again.
+                        prevForms.First.Value.Seek(0, SeekOrigin.Begin);
+                    }
+
+                    // открытие файлов
+                    foreach (var stream in prevForms)
+                    {
+                        XmlDocument prevForm = new XmlDocument();
+                        prevForm.XmlResolver = null;
+                        prevForm.Load(stream);
+                    
+                        this.SetStatTalonData<XmlDocument>(dom, prevForm, opening);
+                        opening = false;
+                    }
+                }
+                finally
                 {
-                    stream.Close();
+                    // закрытие файлов
+                    foreach (var stream in prevForms)
+                    {
+                        stream.Close();
+                    }
                 }
                 // The current form is applied last, after all previous visits, so its data lands
                 // in the next free rows.
@@ -1695,10 +1700,12 @@ namespace Форма_приема
             visit.Talon.Case.Id = new Guid(sCaseId);
 
             // Code - может указывать на предыдущее посещение, поэтому ищу первое значение выше формы приема.
+            // With all rows filled, the last row is the one above the free place.
             IXMLDOMNode temp = FindFreeItem(dom.selectSingleNode("//my:DoctorVisits"), "my:DVDate");
-            if (temp.previousSibling.nodeName == "my:DoctorVisits")
+            temp = (temp == null) ? dom.selectSingleNode("//my:DoctorVisits[last()]") : temp.previousSibling;
+            if (temp != null && temp.nodeName == "my:DoctorVisits")
             {
-                temp = temp.previousSibling.selectSingleNode("my:DVVisitCode");
+                temp = temp.selectSingleNode("my:DVVisitCode");
                 if (!String.IsNullOrEmpty(temp.text))
                 {
                     visit.Talon.Code = temp.text;
@@ -1724,10 +1731,14 @@ namespace Форма_приема
             // texts
             visit.Diagnosis.ClinicalDiagnosis = dom.selectSingleNode("//my:ClinicalDiagnosis").text;
 
-            visit.Diagnosis.MkbDiagnosis = new DictionaryValue();
-            // Uses the first ICD row's id. When that row is empty, constructing the Guid throws
-            // and the upload stops.
-            visit.Diagnosis.MkbDiagnosis.Id = new Guid(dom.selectSingleNode("//my:ICDId").text);
+            // Uses the first ICD row's id. When no code was chosen there, the visit goes up with
+            // no ICD diagnosis.
+            string icdId = dom.selectSingleNode("//my:ICDId").text;
+            if (!String.IsNullOrEmpty(icdId))
+            {
+                visit.Diagnosis.MkbDiagnosis = new DictionaryValue();
+                visit.Diagnosis.MkbDiagnosis.Id = new Guid(icdId);
+            }
 
             visit.Diagnosis.Dispensary = new DiagnosisInfo.DispensaryData();
 
