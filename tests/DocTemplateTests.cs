@@ -81,7 +81,7 @@ public class DocTemplateTests
 			"<worksheet xmlns=\"" + s + "\" " + R + "><sheetData><row r=\"1\"><c r=\"A1\"/><c r=\"B1\" t=\"s\"><v>0</v></c><c r=\"AA1\"/></row>"
 			+ "<row r=\"2\"><c r=\"A2\"/><c r=\"B2\"/><c r=\"C2\"/></row></sheetData><mergeCells count=\"1\"><mergeCell ref=\"A2:C2\"/></mergeCells>"
 			+ "<hyperlinks><hyperlink ref=\"A1\" r:id=\"rId1\"/><hyperlink ref=\"B1\" r:id=\"rId2\"/><hyperlink ref=\"A2:C2\" r:id=\"rId1\"/>"
-			+ "<hyperlink ref=\"D1\" r:id=\"rId3\"/></hyperlinks></worksheet>",
+			+ "<hyperlink ref=\"D1\" r:id=\"rId3\"/><hyperlink ref=\"B3\" r:id=\"rId3\"/></hyperlinks></worksheet>",
 			"xl/worksheets/_rels/sheet1.xml.rels", Rels,
 			"xl/sharedStrings.xml", "<sst xmlns=\"" + s + "\" count=\"2\" uniqueCount=\"2\"><si><r><rPr><b/></rPr><t>Талон </t></r><r><t>пациента</t></r></si><si><t>сайт</t></si></sst>"));
 		var d = t.GetDocument(Values);
@@ -95,7 +95,7 @@ public class DocTemplateTests
 		Assert.Equal("rId2", sheet.SelectSingleNode("//m:hyperlink[@ref='B1']/@r:id", nm).Value);
 		Assert.Single(sheet.SelectNodes("//m:hyperlink", nm));
 		// A cancelled field keeps no link to its removed relationship; a handler's text and the
-		// default (here for a field with no value, on a cell with no element yet) are text cells.
+		// default (here for a field with no value, on cells with no element yet) are text cells.
 		t.UseDefaultValue = true;
 		t.DefaultValue = "—";
 		int calls = 0;
@@ -106,6 +106,7 @@ public class DocTemplateTests
 		Assert.Equal("str Петров", sheet.SelectSingleNode("//m:c[@r='A2']/@t", nm).Value + " " + sheet.SelectSingleNode("//m:c[@r='A2']", nm).InnerText);
 		var d1 = (XmlElement)sheet.SelectSingleNode("//m:row[@r='1']/m:c[3]", nm);
 		Assert.Equal("D1 str —", d1.GetAttribute("r") + " " + d1.GetAttribute("t") + " " + d1.InnerText);
+		Assert.Equal("B3 —", sheet.SelectSingleNode("//m:row[3][@r='3']/m:c/@r", nm).Value + " " + sheet.SelectSingleNode("//m:row[3]", nm).InnerText);
 	}
 
 	[Theory]
